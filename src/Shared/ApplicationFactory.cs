@@ -25,9 +25,14 @@ namespace Shared
             ApplicationList = new Dictionary<string, ApplicationCreator>();
             _noApplication = new WebApplication();
 
-            // Only addSupervisor is called here, and it runs only if SUPERVISOR is defined.
-            // Otherwise the call is compiled away and the list stays empty.
-            addSupervisor();            
+            // Each add method runs only if its symbol is defined; otherwise its call is compiled
+            // away. With no symbol defined the list stays empty.
+            addHos();
+            addCoach();
+            addLogbook();
+            addMessaging();
+            addSupervisor();
+            addUserAgent();
         }
 
         public static bool CanCreateInstance()

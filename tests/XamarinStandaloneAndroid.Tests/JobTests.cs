@@ -1,6 +1,7 @@
 using System.Linq;
 using Android.Net;
 using Android.Webkit;
+using Shared;
 using StandIn;
 using Xunit;
 
@@ -25,7 +26,7 @@ namespace XamarinStandaloneAndroid.Tests
             var webView = Launch(true);
 
             Assert.Equal(Portal, webView.Url);
-            Assert.EndsWith(" XamarinStandalone/1.0.0.0 Supervisor", webView.Settings.UserAgentString);
+            Assert.EndsWith("Safari/537.36 XamarinStandalone/1.0.0.0 Supervisor", webView.Settings.UserAgentString);
             Assert.Single(Device.Shown, "load: " + Portal);
             Assert.Contains("log D/XamarinStandalone: Web view debugging enabled.", Device.Shown);
             var package = "/data/data/com.example.xamarinstandaloneandroid";
@@ -54,6 +55,32 @@ namespace XamarinStandaloneAndroid.Tests
             Assert.Equal(Portal, webView.Url);
             Assert.Single(Device.Shown, "toast: Connection established. Opening application.");
             Assert.Single(Device.Shown, "load: " + Portal);
+        }
+
+        [Fact]
+        public void FactoryAnswersFromThePortalsWhoseSymbolsAreDefined()
+        {
+            Assert.IsType<Supervisor>(ApplicationFactory.CreateInstance());
+            Assert.IsType<Supervisor>(ApplicationFactory.CreateInstance("Supervisor"));
+            Assert.False(ApplicationFactory.CanCreateInstance("Hours of Service"));
+            var unknown = ApplicationFactory.CreateInstance("Hours of Service");
+            Assert.Equal(typeof(WebApplication), unknown.GetType());
+            Assert.Equal("Contoso", unknown.Name);
+        }
+
+        [Fact]
+        public void CoachAppendsItsAgentOnceThenTurnsZoomOff()
+        {
+            var webView = new WebView();
+            var coach = new Coach { WebView = webView };
+            coach.WebView = webView;
+            coach.Open();
+
+            Assert.Equal("https://coach.fleet.example", webView.Url);
+            Assert.EndsWith("Safari/537.36 XamarinStandalone/1.0.0.0 Coach", webView.Settings.UserAgentString);
+            Assert.Equal(false, webView.Settings.Values["UseWideViewPort"]);
+            Assert.Equal(false, webView.Settings.Values["BuiltInZoomControls"]);
+            Assert.Equal(false, webView.Settings.Values["SupportZoom"]);
         }
     }
 }
