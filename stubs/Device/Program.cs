@@ -16,19 +16,46 @@ namespace DeviceProgram
             while ((line = Console.ReadLine()) != null)
             {
                 var words = line.Trim().Split(' ', 2);
-                switch (words[0])
+                var rest = words.Length > 1 ? words[1] : "";
+                try
                 {
-                    case "network":
-                        Device.SetNetwork(ConnectivityType.Wifi, words[1] == "on");
-                        break;
-                    case "show":
-                        Device.Show();
-                        break;
-                    case "":
-                        break;
-                    default:
-                        Console.WriteLine("unknown: " + line);
-                        break;
+                    switch (words[0])
+                    {
+                        case "network":
+                            Device.SetNetwork(ConnectivityType.Wifi, rest == "on");
+                            break;
+                        case "show":
+                            Device.Show();
+                            break;
+                        case "click":
+                            Device.Click(rest);
+                            break;
+                        case "apps":
+                            Device.AppsInstalled = rest == "on";
+                            break;
+                        case "console":
+                            var console = rest.Split(' ', 2);
+                            Device.WriteConsole(int.Parse(console[0]), console.Length > 1 ? console[1] : "");
+                            break;
+                        case "quota":
+                            Device.ExceedDatabaseQuota(long.Parse(rest));
+                            break;
+                        case "locate":
+                            Device.Locate();
+                            break;
+                        case "press":
+                            Device.Press(rest);
+                            break;
+                        case "":
+                            break;
+                        default:
+                            Console.WriteLine("unknown: " + line);
+                            break;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("error: " + e.Message);
                 }
             }
         }

@@ -19,6 +19,7 @@ namespace StandIn
         private static readonly List<string> _shown = new List<string>();
         private static readonly HashSet<ConnectivityType> _connected = new HashSet<ConnectivityType>();
         private static Assembly _app;
+        private static long _quota;
 
         internal static readonly Dictionary<BroadcastReceiver, IntentFilter> Receivers = new Dictionary<BroadcastReceiver, IntentFilter>();
 
@@ -40,6 +41,8 @@ namespace StandIn
         /// <summary>The first WebView of the activity's layout.</summary>
         public static WebView WebView { get { return Activity.Views.OfType<WebView>().First(); } }
 
+        private static WebChromeClient ChromeClient { get { return WebView.ChromeClient ?? new WebChromeClient(); } }
+
         /// <summary>
         /// Launches the app's MainLauncher activity, with Wi-Fi connected or with no network.
         /// </summary>
@@ -50,6 +53,7 @@ namespace StandIn
             _connected.Clear();
             Receivers.Clear();
             Dialog = null;
+            _quota = 0;
             AppsInstalled = true;
             if (connected)
             {
@@ -96,6 +100,40 @@ namespace StandIn
             }
         }
 
+        /// <summary>A link tapped in the page: the WebView loads it itself only when its client leaves it.</summary>
+        public static void Click(string url)
+        {
+            if (!(WebView.Client ?? new WebViewClient()).ShouldOverrideUrlLoading(WebView, url))
+            {
+                WebView.LoadUrl(url);
+            }
+        }
+
+        /// <summary>The page writes a message to its console at a line of its source.</summary>
+        public static void WriteConsole(int lineNumber, string message)
+        {
+            ChromeClient.OnConsoleMessage(new ConsoleMessage(message, WebView.Url, lineNumber));
+        }
+
+        /// <summary>The page's database needs more than its quota; the quota granted is kept.</summary>
+        public static void ExceedDatabaseQuota(long estimatedSize)
+        {
+            ChromeClient.OnExceededDatabaseQuota(WebView.Url, "database", _quota, estimatedSize, _quota, new QuotaUpdater());
+        }
+
+        /// <summary>The page asks for the location, for its origin.</summary>
+        public static void Locate()
+        {
+            var origin = new System.Uri(WebView.Url).GetLeftPart(UriPartial.Authority) + "/";
+            ChromeClient.OnGeolocationPermissionsShowPrompt(origin, new GeolocationCallback());
+        }
+
+        /// <summary>Presses the button with this label on the dialog shown.</summary>
+        public static void Press(string label)
+        {
+            (Dialog ?? throw new InvalidOperationException("No dialog is shown")).Press(label);
+        }
+
         internal static void Print(string line)
         {
             Console.WriteLine(line);
@@ -122,6 +160,23 @@ namespace StandIn
         private static FieldInfo[] ResourceFields(string kind)
         {
             return _app.GetTypes().Single(t => t.Name == "Resource" && !t.IsNested).GetNestedType(kind).GetFields();
+        }
+
+        private class QuotaUpdater : WebStorage.IQuotaUpdater
+        {
+            public void UpdateQuota(long newQuota)
+            {
+                _quota = newQuota;
+                Print("quota: " + newQuota);
+            }
+        }
+
+        private class GeolocationCallback : GeolocationPermissions.ICallback
+        {
+            public void Invoke(string origin, bool allow, bool retain)
+            {
+                Print("geolocation: " + origin + " allowed " + allow + ", remembered " + retain);
+            }
         }
     }
 }

@@ -58,6 +58,65 @@ namespace XamarinStandaloneAndroid.Tests
         }
 
         [Fact]
+        public void LinksGoToDeviceAppsOrLoadInTheWebViewWhileConnected()
+        {
+            var webView = Launch(true);
+            var launched = Device.Shown.Count;
+
+            Device.Click("tel:5551234");
+            Device.Click("sms:5550000");
+            Device.Click("mailto:ops@fleet.example");
+            Device.AppsInstalled = false;
+            Device.Click("tel:5551234");
+            Device.Click("https://example.org/a");
+            Device.SetNetwork(ConnectivityType.Wifi, false);
+            Device.Click("https://example.org/b");
+
+            Assert.Equal("https://example.org/a", webView.Url);
+            Assert.Equal(
+                new[]
+                {
+                    "activity: android.intent.action.DIAL tel:5551234",
+                    "activity: android.intent.action.SENDTO sms:5550000",
+                    "activity: android.intent.action.SENDTO mailto:ops@fleet.example",
+                    "toast: No application available to complete action.",
+                    "log W/XamarinStandalone: No activity found to handle action [android.intent.action.DIAL].",
+                    "load: https://example.org/a",
+                    "toast: An active internet connection is required to complete the action."
+                },
+                Device.Shown.Skip(launched));
+        }
+
+        [Fact]
+        public void PageConsoleMessagesAreLoggedWithLineAndSource()
+        {
+            Launch(true);
+            Device.WriteConsole(7, "hello");
+            Assert.Equal("log D/XamarinStandalone: hello -- From line 7 of " + Portal, Device.Shown.Last());
+        }
+
+        [Fact]
+        public void DatabaseOverItsQuotaGetsTwiceTheEstimate()
+        {
+            Launch(true);
+            Device.ExceedDatabaseQuota(5000000);
+            Assert.Equal("quota: 10000000", Device.Shown.Last());
+        }
+
+        [Fact]
+        public void LocationIsSharedOnlyWhenAllowedAndNeverRemembered()
+        {
+            Launch(true);
+            Device.Locate();
+            Assert.Equal("dialog: Share Location: Do you want to share your location? [Allow] [Deny]", Device.Shown.Last());
+            Device.Press("Deny");
+            Assert.Equal("geolocation: https://login.platform.fleet.example/ allowed False, remembered False", Device.Shown.Last());
+            Device.Locate();
+            Device.Press("Allow");
+            Assert.Equal("geolocation: https://login.platform.fleet.example/ allowed True, remembered False", Device.Shown.Last());
+        }
+
+        [Fact]
         public void FactoryAnswersFromThePortalsWhoseSymbolsAreDefined()
         {
             Assert.IsType<Supervisor>(ApplicationFactory.CreateInstance());
