@@ -1,5 +1,6 @@
 // Stand-in for the device itself, not an Android API: it does the host's part (launches the app's MainLauncher
-// activity, holds the network state and delivers its broadcasts), and prints what the screen and logcat show.
+// activity, holds the network state and delivers its broadcasts, hands page events to the WebView's clients and
+// presses dialog buttons), and prints what the screen and logcat show.
 using System;
 using System.Collections.Generic;
 using DebuggableAttribute = System.Diagnostics.DebuggableAttribute;
