@@ -17,6 +17,7 @@ namespace XamarinStandaloneAndroid
     {
         private Android.Webkit.WebView _webView;
         private readonly NetworkStateReceiver _networkStateReceiver = new NetworkStateReceiver();
+        private bool _monitoringNetwork;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -25,6 +26,19 @@ namespace XamarinStandaloneAndroid
             // The layout must be set before this call, because SetupWebView looks up the WebView
             // by id.
             SetupWebView();
+        }
+
+        /// <summary>
+        /// An activity closed while still waiting for a connection stops listening, so the receiver
+        /// does not keep it alive.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            if (_monitoringNetwork)
+            {
+                TearDownNetworkMonitoring();
+            }
+            base.OnDestroy();
         }
 
         private void SetupWebView()
@@ -100,6 +114,7 @@ namespace XamarinStandaloneAndroid
             // Connectivity change broadcasts may arrive for any change, including disconnects, so
             // the handler checks the state again.
             RegisterReceiver(_networkStateReceiver, new IntentFilter("android.net.conn.CONNECTIVITY_CHANGE"));
+            _monitoringNetwork = true;
         }
 
         /// <summary>
@@ -123,6 +138,7 @@ namespace XamarinStandaloneAndroid
         {
             _networkStateReceiver.ConnectionStatusChanged -= ManageConnectivityChange;
             UnregisterReceiver(_networkStateReceiver);
+            _monitoringNetwork = false;
         }
 
         private void OpenWebApplication()

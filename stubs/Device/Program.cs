@@ -46,6 +46,9 @@ namespace DeviceProgram
                         case "press":
                             Device.Press(rest);
                             break;
+                        case "close":
+                            Device.Close();
+                            break;
                         case "":
                             break;
                         default:

@@ -37,7 +37,16 @@ namespace Android.App
             OnCreate(null);
         }
 
+        internal void Destroy()
+        {
+            OnDestroy();
+        }
+
         protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnDestroy()
         {
         }
 

@@ -1,6 +1,6 @@
-// Stand-in for the device itself, not an Android API: it does the host's part (launches the app's MainLauncher
-// activity, holds the network state and delivers its broadcasts, hands page events to the WebView's clients and
-// presses dialog buttons), and prints what the screen and logcat show.
+// Stand-in for the device itself, not an Android API: it does the host's part (launches and closes the app's
+// MainLauncher activity, holds the network state and delivers its broadcasts, hands page events to the WebView's
+// clients and presses dialog buttons), and prints what the screen and logcat show.
 using System;
 using System.Collections.Generic;
 using DebuggableAttribute = System.Diagnostics.DebuggableAttribute;
@@ -65,6 +65,13 @@ namespace StandIn
             Activity = (Activity)Activator.CreateInstance(launcher);
             Activity.Create();
             return Activity;
+        }
+
+        /// <summary>The user closes the app: its activity is destroyed.</summary>
+        public static void Close()
+        {
+            Activity.Destroy();
+            Print("activity destroyed");
         }
 
         internal static bool IsConnected(ConnectivityType type)

@@ -55,6 +55,13 @@ namespace XamarinStandaloneAndroid.Tests
             Assert.Equal(Portal, webView.Url);
             Assert.Single(Device.Shown, "toast: Connection established. Opening application.");
             Assert.Single(Device.Shown, "load: " + Portal);
+
+            // Closed while still waiting, the activity stops listening.
+            webView = Launch(false);
+            Device.Close();
+            Device.SetNetwork(ConnectivityType.Wifi, true);
+            Assert.Equal("file:///android_asset/Connectivity.html", webView.Url);
+            Assert.Equal("activity destroyed", Device.Shown.Last());
         }
 
         [Fact]
