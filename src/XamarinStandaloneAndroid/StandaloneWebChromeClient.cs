@@ -46,9 +46,9 @@ namespace XamarinStandaloneAndroid
         {
             EventHandler<DialogClickEventArgs> handler = (sender, e) =>
             {
-                // -1 is the positive button id, so only "Allow" grants access. Deny or any other
-                // button refuses it.
-                bool allowLocation = e.Which == -1;
+                // Only the positive button, "Allow", grants access. Deny or any other button refuses
+                // it.
+                bool allowLocation = e.Which == (int)DialogButtonType.Positive;
                 var message = (allowLocation ? "" : "not ") + "allowing use of device's location.";
                 Log.Debug("XamarinStandalone", message);
                 // The last argument, false, means the choice is not remembered, so the prompt

@@ -120,13 +120,13 @@ namespace Android.App
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                _dialog._buttons.Add(Tuple.Create(-1, text, handler));
+                _dialog._buttons.Add(Tuple.Create((int)DialogButtonType.Positive, text, handler));
                 return this;
             }
 
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                _dialog._buttons.Add(Tuple.Create(-2, text, handler));
+                _dialog._buttons.Add(Tuple.Create((int)DialogButtonType.Negative, text, handler));
                 return this;
             }
 

@@ -92,6 +92,12 @@ namespace Android.Content
         }
     }
 
+    public enum DialogButtonType
+    {
+        Negative = -2,
+        Positive = -1
+    }
+
     public class DialogClickEventArgs : EventArgs
     {
         public DialogClickEventArgs(int which)
