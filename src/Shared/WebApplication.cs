@@ -23,10 +23,8 @@ namespace Shared {
         public string AppAgent {
             get {
                 var appname = string.Format("XamarinStandalone/{0}", AppVersion);
-                var webview = Name;
-                var agent = string.Format("{0} {1}", appname, webview);
 
-                return agent;
+                return string.Format("{0} {1}", appname, Name);
             }
         }
 
@@ -38,8 +36,7 @@ namespace Shared {
 
         protected virtual void ConfigureWebView () {
             var current = WebView.Settings.UserAgentString;
-            current = string.Format("{0} {1}", current, AppAgent);
-            WebView.Settings.UserAgentString = current;
+            WebView.Settings.UserAgentString = string.Format("{0} {1}", current, AppAgent);
         }
 
         /// <summary>
@@ -51,8 +48,8 @@ namespace Shared {
 
         private static string AssemblyVersion {
             get {
-                var assembly = System.Reflection.Assembly.GetExecutingAssembly().GetName();
-                return assembly.Version.ToString() ;
+                var assemblyName = Assembly.GetExecutingAssembly().GetName();
+                return assemblyName.Version.ToString() ;
             }
         }
     }
