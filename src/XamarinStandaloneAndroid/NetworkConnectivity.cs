@@ -22,9 +22,9 @@ namespace XamarinStandaloneAndroid
                     // Either network info may be null on devices without that radio, so each one
                     // is checked before use.
                     var wifi = connectivity.GetNetworkInfo(ConnectivityType.Wifi);
-                    var network = connectivity.GetNetworkInfo(ConnectivityType.Mobile);
+                    var mobile = connectivity.GetNetworkInfo(ConnectivityType.Mobile);
 
-                    connected = (wifi != null && wifi.IsConnected) || (network != null && network.IsConnected);
+                    connected = (wifi != null && wifi.IsConnected) || (mobile != null && mobile.IsConnected);
                 }
                 
                 return connected;

@@ -40,10 +40,10 @@ namespace XamarinStandaloneAndroid
             // Split always returns at least one element. For "tel:5551234" the first element is
             // "tel", and for a url with no colon it is the whole url. Scheme matching is
             // case-sensitive.
-            var uri = url.Split(':');
-            if (uri.Count() != 0 && UriHandlerList.ContainsKey(uri[0]))
+            var parts = url.Split(':');
+            if (parts.Count() != 0 && UriHandlerList.ContainsKey(parts[0]))
             {
-                UriHandlerList[uri[0]](url);
+                UriHandlerList[parts[0]](url);
             }
             else if (NetworkConnectivity.IsConnected)
             {
