@@ -10,7 +10,7 @@ using Xunit;
 
 namespace XamarinStandaloneAndroid.Tests
 {
-    /// <summary>Each job of shared/JOBS.md, launched through the device as the program launches it.</summary>
+    /// <summary>Each job the app offers, launched through the device as the program launches it.</summary>
     public class JobTests
     {
         private const string Portal = "https://login.platform.fleet.example/?version=production";
